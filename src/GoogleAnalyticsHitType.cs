@@ -1,0 +1,12 @@
+public enum GoogleAnalyticsHitType
+{
+	PAGEVIEW,
+	APPVIEW,
+	EVENT,
+	TRANSACTION,
+	ITEM,
+	SOCIAL,
+	EXCEPTION,
+	TIMING,
+	SCREENVIEW
+}

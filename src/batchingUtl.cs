@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class batchingUtl : MonoBehaviour {
+
+	void OnEnable () {
+		// Re-runs on every enable over all child meshes marked static.
+		StaticBatchingUtility.Combine(gameObject);
+	}
+	
+
+}

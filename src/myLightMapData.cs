@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class myLightMapData
+{
+	public GameObject prob;
+
+	public Vector4 tOfset;
+}

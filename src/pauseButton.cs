@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class pauseButton : MonoBehaviour
+{
+	private GameObject LevelManager;
+    private void OnClick()
+    {
+		LevelManager = GameObject.Find("LevelManager");
+		LevelManager.SendMessage("ClickPause");
+    }
+}
