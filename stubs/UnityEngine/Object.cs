@@ -60,6 +60,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public bool activeInHierarchy
         {
             get { return inScene && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -96,7 +101,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named method, private ones too, on every script of an active object.</summary>
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!activeInHierarchy) return;
             bool received = false;
@@ -107,9 +112,11 @@ namespace UnityEngine
                 received = true;
                 m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
             }
-            if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
+            if (!received && options == SendMessageOptions.RequireReceiver) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
     }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Component : Object
     {
