@@ -39,7 +39,7 @@ public abstract class GameTest : IDisposable
     protected static void StartLevel(int level = 1)
     {
         Shell.Start();
-        Do("click theme1", "frames 1", "click " + level, "frames 2");
+        Do("click theme1", "frames 1", "click " + level, "frames 3");
     }
 
     public void Dispose()
