@@ -76,7 +76,7 @@ public static class Scenes
     }
 
     /// <summary>The sound effects and music popups, with sfx and setMusic beside them.</summary>
-    static void SoundPopups(GameObject parent, string sfxTarget, string musicTarget, Action sfxChanged = null, Action musicChanged = null)
+    static UIPopupList[] SoundPopups(GameObject parent, string sfxTarget, string musicTarget, Action sfxChanged = null, Action musicChanged = null)
     {
         UIPopupList sfxList = Popup("sfx", parent, "On", "Off");
         sfx s = Add<sfx>(sfxList.gameObject);
@@ -92,6 +92,7 @@ public static class Scenes
         m.functionOFF = "OFF";
         musicList.onChange.Add(m.ChangeCombobox);
         if (musicChanged != null) musicList.onChange.Add(musicChanged);
+        return new[] { sfxList, musicList };
     }
 
     static GameObject Loader()
@@ -327,9 +328,9 @@ public static class Scenes
         setting.controlStyle.onChange.Add(setting.SelectControlStyle);
         setting.controlSelect = Popup("controlSelect", settings, "Wheel", "Tilt", "Buttons");
         setting.controlSelect.onChange.Add(setting.SelectControlSelect);
-        SoundPopups(settings, "LevelManager", "DontDestroySound", setting.SelectSFX, setting.SelectMUSIC);
-        setting.sfx = settings.transform.GetChild(settings.transform.childCount - 2).GetComponent<UIPopupList>();
-        setting.music = settings.transform.GetChild(settings.transform.childCount - 1).GetComponent<UIPopupList>();
+        UIPopupList[] soundPopups = SoundPopups(settings, "LevelManager", "DontDestroySound", setting.SelectSFX, setting.SelectMUSIC);
+        setting.sfx = soundPopups[0];
+        setting.music = soundPopups[1];
         ColorButton("colorRed", settings, setting, new Color32(200, 30, 30, 255));
         ColorButton("colorBlue", settings, setting, new Color32(30, 60, 200, 255));
         ColorButton("colorYellow", settings, setting, new Color32(240, 200, 20, 255));

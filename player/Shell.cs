@@ -82,7 +82,9 @@ public static class Shell
                 Frames(int.Parse(words[1]));
                 break;
             case "show":
-                Show(Active(words[1]));
+                GameObject shown = Engine.objects.FirstOrDefault(g => g.name == words[1]);
+                if (shown == null) throw new ArgumentException("no object " + words[1]);
+                Show(shown);
                 break;
             case "prefs":
                 foreach (KeyValuePair<string, int> pref in PlayerPrefs.All) Console.WriteLine(pref.Key + "=" + pref.Value);

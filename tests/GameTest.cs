@@ -1,5 +1,6 @@
 // What every test shares: a new install (no prefs), the player's start, its commands, and the game's output.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         PlayerPrefs.DeleteAll();
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scenes.serverUrl = Scenes.installServerUrl = "";
         Console.SetOut(output);
     }

@@ -24,7 +24,6 @@ public class MenuTests : GameTest
     [Fact]
     public void FirstStartTakesLanguageAndShadowsFromTheDeviceOnce()
     {
-        CultureInfo culture = CultureInfo.CurrentCulture;
         int width = Screen.width;
         try
         {
@@ -41,7 +40,6 @@ public class MenuTests : GameTest
         }
         finally
         {
-            CultureInfo.CurrentCulture = culture;
             Screen.width = width;
         }
     }

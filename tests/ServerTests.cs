@@ -51,7 +51,6 @@ public class ServerTests : GameTest
     [Fact]
     public void UpdateCheckShowsANewerVersionInTheSystemLanguage()
     {
-        CultureInfo culture = CultureInfo.CurrentCulture;
         using (new LocalServer().Answer("/cd4/cd4_upd.txt", "5:New version:Yeni surum"))
         {
             Shell.Start();
@@ -62,7 +61,6 @@ public class ServerTests : GameTest
             CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
             Shell.Start();
             Do("frames 1");
-            CultureInfo.CurrentCulture = culture;
             Assert.Equal("Yeni surum", Get<UILabel>("message").text);
             Do("click updateGo");
             Assert.False(Active("messageBox"));
