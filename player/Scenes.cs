@@ -40,22 +40,19 @@ public static class Scenes
     /// <summary>A button that sends its click to a method of target, wired in the inspector.</summary>
     static GameObject Button(string name, GameObject parent, GameObject target, string function)
     {
-        GameObject go = Obj(name, parent);
-        Add<UISprite>(go);
-        bybutton b = Add<bybutton>(go);
+        bybutton b = Add<bybutton>(Add<UISprite>(Obj(name, parent)).gameObject);
         b.target = target;
         b.function = function;
-        return go;
+        return b.gameObject;
     }
 
+    /// <summary>A button that finds its target by name when clicked.</summary>
     static GameObject InplayButton(string name, GameObject parent, string targetName, string function)
     {
-        GameObject go = Obj(name, parent);
-        Add<UISprite>(go);
-        inplayButtons b = Add<inplayButtons>(go);
+        inplayButtons b = Add<inplayButtons>(Add<UISprite>(Obj(name, parent)).gameObject);
         b.targetName = targetName;
         b.function = function;
-        return go;
+        return b.gameObject;
     }
 
     static GameObject Panel(string name, GameObject parent, bool active, float alpha = 1)
@@ -95,7 +92,8 @@ public static class Scenes
         return new[] { sfxList, musicList };
     }
 
-    static GameObject Loader()
+    /// <summary>The loading screen and the UI camera, which both scenes have.</summary>
+    static void LoaderAndUICamera()
     {
         GameObject loader = Obj("LOADER");
         loadingCode code = Add<loadingCode>(loader);
@@ -103,12 +101,11 @@ public static class Scenes
         code.ldr = Add<UIProgressBar>(code.loaderBack);
         GameObject uiCamera = Obj("UI Camera", null, true, 0, 0, -10);
         Add<Camera>(uiCamera);
-        return loader;
     }
 
     static void MainScene()
     {
-        Loader();
+        LoaderAndUICamera();
         GameObject mainCamera = Obj("Main Camera", null, true, 0, 0, -10);
         mainCamera.tag = "MainCamera";
         mainCamera.layer = 0;
@@ -225,7 +222,7 @@ public static class Scenes
 
     static void LevelScene()
     {
-        Loader();
+        LoaderAndUICamera();
         GameObject managerObject = Obj("LevelManager");
         levelControl manager = Add<levelControl>(managerObject);
         manager.GUI_playscreen = Obj("playScreen", managerObject);

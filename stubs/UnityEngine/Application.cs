@@ -17,7 +17,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public float progress;
-        public bool isDone { get { return progress >= 1; } }
     }
 
     public static class Application
@@ -80,7 +79,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = 0.02f;
-        public static float time { get { return (float)Engine.now; } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
