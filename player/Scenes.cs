@@ -355,6 +355,9 @@ public static class Scenes
             mechanic.anmType = types[i];
             mechanic.tp = Add<TweenPosition>(gate);
             mechanic.tr = Add<TweenRotation>(gate);
+            // As Unity's inspector starts a new tween: from and to at the object's current value.
+            mechanic.tp.from = mechanic.tp.to = gate.transform.localPosition;
+            mechanic.tr.from = mechanic.tr.to = gate.transform.localRotation.eulerAngles;
             mechanic.startPos_y = 0; mechanic.stopPos_y = 3;
             mechanic.openTime = 3; mechanic.closeTime = 3;
         }

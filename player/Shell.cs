@@ -75,6 +75,9 @@ public static class Shell
             case "tilt":
                 Input.acceleration = new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
                 break;
+            case "rpm":
+                Active(words[1]).GetComponent<WheelCollider>().rpm = Number(words[2]);
+                break;
             case "hit":
                 Hit(Active(words[1]), Active(words[2]));
                 break;
@@ -82,8 +85,9 @@ public static class Shell
                 Frames(int.Parse(words[1]));
                 break;
             case "show":
-                GameObject shown = Engine.objects.FirstOrDefault(g => g.name == words[1]);
-                if (shown == null) throw new ArgumentException("no object " + words[1]);
+                string path = string.Join(" ", words.Skip(1));
+                GameObject shown = Engine.objects.FirstOrDefault(g => IsAt(g.transform, path));
+                if (shown == null) throw new ArgumentException("no object " + path);
                 Show(shown);
                 break;
             case "prefs":
@@ -128,6 +132,14 @@ public static class Shell
             a.SendMessage("OnCollisionEnter", new Collision { gameObject = b }, SendMessageOptions.DontRequireReceiver);
             b.SendMessage("OnCollisionEnter", new Collision { gameObject = a }, SendMessageOptions.DontRequireReceiver);
         }
+    }
+
+    /// <summary>Whether the object is named by the path "parent/child", read from its end up, as GameObject.Find reads it.</summary>
+    static bool IsAt(Transform t, string path)
+    {
+        int slash = path.LastIndexOf('/');
+        if (t == null || t.gameObject.name != path.Substring(slash + 1)) return false;
+        return slash < 0 || IsAt(t.parent, path.Substring(0, slash));
     }
 
     static void Show(GameObject go)

@@ -49,13 +49,11 @@ public class DrivingTests : GameTest
         StartLevel();
         Do("touch gas", "frames 110");
         Assert.True(Get<AudioSource>("car").isPlaying);
-        Wheel("wheelFL").rpm = 500;
-        Do("frames 1");
+        Do("rpm wheelFL 500", "frames 1");
         Assert.Equal(0f, Wheel("wheelRR").motorTorque);
         Assert.Equal(0f, Wheel("wheelRR").brakeTorque);
         Assert.Equal(0.75f, Get<AudioSource>("car").volume, 2);
-        Wheel("wheelFL").rpm = 100;
-        Do("frames 1");
+        Do("rpm wheelFL 100", "frames 1");
         Assert.Equal(15f, Wheel("wheelRR").motorTorque);
         Do("click setting", "frames 1", "pick sfx Off", "frames 1");
         Assert.False(Get<AudioSource>("car").isPlaying);

@@ -50,7 +50,8 @@ public class SceneryTests : GameTest
         Assert.Equal(3f, Height("mechanic3"), 3);
         Assert.Equal(0f, Angles("mechanic4").z, 1);
         Do("frames 150");
-        Assert.Equal(3f, GameObject.Find("mechanic1").transform.localPosition.z, 3);
+        Assert.Equal(new Vector3(10, 0, 3), GameObject.Find("mechanic1").transform.localPosition);
+        Assert.Equal(new Vector3(20, 0, 20), GameObject.Find("mechanic2").transform.localPosition);
         Assert.Equal(0f, Angles("mechanic2").x, 1);
         Assert.Equal(31f, Angles("mechanic4").z, 1);
         Assert.Equal(3f, Height("mechanic3"), 3);
