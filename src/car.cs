@@ -343,10 +343,9 @@ public class car : MonoBehaviour
         on_sag.transform.Rotate(0, 0, (wOn_sag.rpm * 6 * Time.deltaTime));
         on_sol.transform.Rotate(0, 0, (wOn_sol.rpm * 6 * Time.deltaTime));
         // The absolute rotation overwrites the incremental Rotate above for the front wheels. The
-        // extra 270 degrees and negative z match this mesh's axes. Both front wheels use the left
-        // front accumulated angle.
+        // extra 270 degrees and negative z match this mesh's axes.
         on_sol.transform.rotation = wOn_sol.transform.rotation * Quaternion.Euler(0, wOn_sol.steerAngle + 270, -RotationValueFL);
-        on_sag.transform.rotation = wOn_sag.transform.rotation * Quaternion.Euler(0, wOn_sag.steerAngle + 270, -RotationValueFL);
+        on_sag.transform.rotation = wOn_sag.transform.rotation * Quaternion.Euler(0, wOn_sag.steerAngle + 270, -RotationValueFR);
         // The angles grow without bound; Quaternion.Euler accepts any number of degrees.
         RotationValueFL += wOn_sol.rpm * 6 * Time.deltaTime;
         RotationValueFR += wOn_sag.rpm * 6 * Time.deltaTime;

@@ -27,14 +27,21 @@ public class inBanner : MonoBehaviour {
 				imageURL=parseData[2];
 				linkURL=parseData[3];
 				
-				// The image is shown without checking its download for an error.
+				// The panel stays hidden when the image cannot be downloaded.
 				WWW img = new WWW(imageURL);
 				yield return img;
 				
+				if(string.IsNullOrEmpty(img.error))
+				{
 				bannerTexture.mainTexture= img.texture;
 				bannerTexture.width= img.texture.width;
 				bannerTexture.height= img.texture.height;
 				bannerPanel.SetActive(true);
+				}
+				else
+				{
+					bannerPanel.SetActive(false);
+				}
 			}
 			else
 			{

@@ -132,6 +132,7 @@ public class mainmenu : MonoBehaviour
         settingPanel.GetComponent<TweenAlpha>().duration = .3f;
         settingPanel.GetComponent<TweenAlpha>().ResetToBeginning();
         settingPanel.GetComponent<TweenAlpha>().Play(true);
+        CancelInvoke("InvokeCloseSetting");
         settingPanel.SetActive(true);
 
     }
@@ -160,6 +161,7 @@ public class mainmenu : MonoBehaviour
         infoPanel.GetComponent<TweenAlpha>().duration = .3f;
         infoPanel.GetComponent<TweenAlpha>().ResetToBeginning();
         infoPanel.GetComponent<TweenAlpha>().Play(true);
+        CancelInvoke("InvokeCloseInfo");
         infoPanel.SetActive(true);
 
     }
@@ -195,6 +197,7 @@ public class mainmenu : MonoBehaviour
         levelSelectPanel.GetComponent<TweenAlpha>().duration = .3f;
         levelSelectPanel.GetComponent<TweenAlpha>().ResetToBeginning();
         levelSelectPanel.GetComponent<TweenAlpha>().Play(true);
+        CancelInvoke("InvokeCloseLevels");
         levelSelectPanel.SetActive(true);
     }
 

@@ -84,15 +84,16 @@ public class serverstatics : MonoBehaviour
 			}
 			
 			addRefreshTime = System.Convert.ToInt32(parse[2]);
-			addTimer.Interval = 1000 * addRefreshTime;
+			if(addRefreshTime > 0)
+				addTimer.Interval = 1000 * addRefreshTime;
 			Debug.Log("Server = " + admobEnable + ":" + appnextEnable + ":" + addRefreshTime);
+			interstitial = new appnext.Interstitial(AppnextModeGameId);
 			if (Application.platform == RuntimePlatform.Android)
 			{
 				if(admobEnable)
 				{
 					Prime31.AdMobAndroid.requestInterstital(AdmobPub);
 				}
-				interstitial = new appnext.Interstitial(AppnextModeGameId);
 				if(appnextEnable)
 				{
 					interstitial.loadAd();

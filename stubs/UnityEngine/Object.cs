@@ -158,6 +158,11 @@ namespace UnityEngine
             invokes.Clear();
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(i => i.Value == methodName);
+        }
+
         /// <summary>Runs the routine up to its first yield now; the frames after resume it.</summary>
         public void StartCoroutine(IEnumerator routine)
         {
