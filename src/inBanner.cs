@@ -31,17 +31,15 @@ public class inBanner : MonoBehaviour {
 				WWW img = new WWW(imageURL);
 				yield return img;
 				
-				if(string.IsNullOrEmpty(img.error))
+				if(!string.IsNullOrEmpty(img.error))
 				{
+					bannerPanel.SetActive(false);
+					yield break;
+				}
 				bannerTexture.mainTexture= img.texture;
 				bannerTexture.width= img.texture.width;
 				bannerTexture.height= img.texture.height;
 				bannerPanel.SetActive(true);
-				}
-				else
-				{
-					bannerPanel.SetActive(false);
-				}
 			}
 			else
 			{
